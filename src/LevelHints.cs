@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Serializable so the characters array can be edited in the Inspector.
+/// </summary>
+[System.Serializable]
+public class LevelHints {
+
+	[Header("Total Characters in level")]
+	public Characters[] characters;
+}
