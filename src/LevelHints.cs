@@ -7,5 +7,5 @@ using UnityEngine;
 public class LevelHints {
 
 	[Header("Total Characters in level")]
-	public Characters[] characters;
+	public CharaterHint[] characters;
 }

@@ -7,6 +7,7 @@ public class dialogForInvestigation : MonoBehaviour {
     public Text dialogsTexts;
     string[] dialogs = new string[] { "Officer\nPlease stse your name for record.", "Suspect\nMy name is Baker Shaw." };
     int i;
+    int letter;
     // Use this for initialization
     void Start () {
         // Typing begins 2 seconds after Start. The coroutine then repeats every 0.1 seconds for as
@@ -29,6 +30,15 @@ public class dialogForInvestigation : MonoBehaviour {
         while (true)
         {
             yield return new WaitForSeconds(waitTime);
+            if (i < dialogs.Length)
+            {
+                dialogsTexts.text = dialogs[i].Substring(0, ++letter);
+                if (letter == dialogs[i].Length)
+                {
+                    i++;
+                    letter = 0;
+                }
+            }
         }
     }
 }
