@@ -127,7 +127,7 @@ public static class Scenes
         city.carPoint = Make("Car Point", player);
         city.carPoint.transform.position = new Vector3(0, 0, 5);
         city.AiCar = Make("Police Car", null, "Untagged", false, typeof(NavMeshAgent), typeof(NavigationAi));
-        city.AiCar.transform.position = new Vector3(0, 0, -40);
+        city.AiCar.transform.position = new Vector3(0, 0, -10);
         city.animationCamera = Make("Animation Camera", null, "Untagged", false);
         city.gun = Make("Gun", player, "Untagged", false);
         city.gun2 = Make("Gun 2", player);
@@ -140,6 +140,7 @@ public static class Scenes
         pedestrians[1] = Pedestrian("Pedestrian 2", "Body", 40, true, city, pedestrians);
         city.targets = new GameObject[3];
         for (int i = 0; i < 3; i++) city.targets[i] = Pedestrian("Suspect " + i, "target", -20 * (i + 1), false, city, pedestrians);
+        city.SuspeciousPerson = city.targets[0];
 
         city.hintManager = Make("Hint Manager");
         var hints = city.hintManager.AddComponent<mInGameHints>();
