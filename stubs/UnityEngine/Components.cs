@@ -36,21 +36,21 @@ namespace UnityEngine.AI
     /// <summary>Moves straight toward its destination each frame.</summary>
     public class NavMeshAgent : Behaviour
     {
-        bool hasDestination;
+        Vector3? destination;
         public float speed = 3.5f;
-        public Vector3 destination { get; private set; }
 
         public bool SetDestination(Vector3 target)
         {
             destination = target;
-            return hasDestination = true;
+            return true;
         }
 
         void Update()
         {
-            var toward = destination - transform.position;
+            if (destination == null) return;
+            var toward = destination.Value - transform.position;
             float step = speed * Time.deltaTime;
-            if (hasDestination) transform.position = toward.magnitude <= step ? destination : transform.position + toward * (step / toward.magnitude);
+            transform.position = toward.magnitude <= step ? destination.Value : transform.position + toward * (step / toward.magnitude);
         }
     }
 }

@@ -176,7 +176,6 @@ namespace UnityEngine
     {
         public static float deltaTime;
         public static float timeScale = 1f;
-        public static float time => (float)PlayerLoop.clock;
     }
 
     public static class Mathf

@@ -132,7 +132,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Transform transform;
-        public float distance;
     }
 
     /// <summary>A box of the given size around its object's position; rotation and scale are not applied.</summary>
@@ -161,7 +160,6 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject;
-        public Collider collider;
     }
 
     /// <summary>Raycasts pass through triggers.
@@ -192,8 +190,8 @@ namespace UnityEngine
                 }
                 else
                 {
-                    Tell(a, "OnCollisionEnter", new Collision { gameObject = b.gameObject, collider = b });
-                    Tell(b, "OnCollisionEnter", new Collision { gameObject = a.gameObject, collider = a });
+                    Tell(a, "OnCollisionEnter", new Collision { gameObject = b.gameObject });
+                    Tell(b, "OnCollisionEnter", new Collision { gameObject = a.gameObject });
                 }
             }
             var stillLive = Live();
@@ -236,7 +234,7 @@ namespace UnityEngine
                 if (near <= far && near < nearest)
                 {
                     nearest = near;
-                    hitInfo = new RaycastHit { transform = c.transform, distance = near };
+                    hitInfo = new RaycastHit { transform = c.transform };
                 }
             }
             return hitInfo.transform != null;
