@@ -55,6 +55,7 @@ public class MenuTests : Play
         Assert.True(menu.removeds.activeSelf);
 
         PlayerPrefs.SetInt("Ads Removed", 1);
+        PlayerPrefs.SetInt("hasSignedup", 1);
         Run(0.1f);
         Assert.False(menu.removeds.activeSelf);
         var log = Log.Length;
