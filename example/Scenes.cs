@@ -97,8 +97,9 @@ public static class Scenes
         var person = Make(name, null, "Padestrain", active, typeof(Animator), typeof(Rigidbody), typeof(NPCMotor), typeof(LookAt));
         Make(firstChild, person);
         Box<BoxCollider>(person, x, 0, 1);
-        person.AddComponent<CapsuleCollider>().size = new Vector3(4, 2, 4);
-        person.GetComponent<CapsuleCollider>().isTrigger = true;
+        var reach = person.AddComponent<CapsuleCollider>();
+        reach.size = new Vector3(4, 2, 4);
+        reach.isTrigger = true;
         var talk = person.AddComponent<StartConversation>();
         talk.controlls = city.controlls;
         talk.hand1 = city.hand1;
