@@ -201,9 +201,9 @@ public class GamePlayCity : MonoBehaviour {
             Invoke("HideSuspect", 5);
             hudSystem.SetActive(true);
             carPoint.transform.SetParent(this.gameObject.transform);
-            // After reparenting to the player, this sets the world position to (50, 0, 0), not an
-            // offset from the player.
-            carPoint.transform.position = new Vector3(50, 0, 0);
+            // After reparenting to the player, this places the car point 50 units to the player's
+            // side.
+            carPoint.transform.localPosition = new Vector3(50, 0, 0);
             SuspeciousPerson.GetComponent<Animator>().SetBool("startConversation", false);
             SuspeciousPerson.GetComponent<Animator>().SetTrigger("startWalking");
             controlls.SetActive(true);

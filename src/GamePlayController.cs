@@ -171,7 +171,13 @@ public class GamePlayController : MonoBehaviour
     }
     public void pauseMainMenuBtnClick()
     {
+        Time.timeScale = 1f;
         SceneManager.LoadScene("Main Menu");
+        GameConstants.StartMission = false;
+        GameConstants.IsToPoliceStation = false;
+        GameConstants.FadeInOut = false;
+        GameConstants.loadLevel = false;
+        GameConstants.clicked = false;
         BtnClickSound();
         GameAnalyticsSDK.GameAnalytics.NewDesignEvent("UI/UX:Pause Panel:Menu Button Pressed"); 
         if (PlayerPrefs.GetInt("Ads Removed", 0) == 0)

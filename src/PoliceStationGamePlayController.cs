@@ -62,8 +62,8 @@ public class PoliceStationGamePlayController : MonoBehaviour {
 		if (PlayerPrefs.GetInt ("Ads Removed") == 0) {
 			ConsoliAds.Instance.ShowBanner (1);
 		}
-		// A time scale of 0 freezes physics and deltaTime-driven motion until Resume sets it back
-		// to 1.
+		// A time scale of 0 freezes physics and deltaTime-driven motion until Resume, or the pause
+		// panel's menu or restart, sets it back to 1.
 		Time.timeScale = 0;
 	}
 	public void Next()
@@ -87,8 +87,14 @@ public class PoliceStationGamePlayController : MonoBehaviour {
 	}
 	public void pauseMainMenuBtnClick()
 	{
+		Time.timeScale = 1;
 		BtnClickSound ();
 		SceneManager.LoadScene("Main Menu");
+		GameConstants.StartMission = false;
+		GameConstants.IsToPoliceStation = false;
+		GameConstants.FadeInOut = false;
+		GameConstants.loadLevel = false;
+		GameConstants.clicked = false;
 		GameAnalytics.NewDesignEvent ("UI/UX:Pause Panel:Menu Button Pressed");
 
 		if (PlayerPrefs.GetInt ("Ads Removed") == 0) {
@@ -110,6 +116,7 @@ public class PoliceStationGamePlayController : MonoBehaviour {
 	}
 	public void pauseRestartBtnClick()
 	{
+		Time.timeScale = 1;
 		loading.SetActive (true);
 		BtnClickSound ();
 		GameAnalytics.NewDesignEvent ("UI/UX:Pause Panel:Restart Button Pressed");

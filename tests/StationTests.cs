@@ -100,20 +100,22 @@ public class StationTests : Play
     [InlineData(typeof(GamePlayController), "Next", "Level Selection", false)]
     [InlineData(typeof(GamePlayController), "Menu", "Main Menu", true)]
     [InlineData(typeof(GamePlayController), "Restart", "Game Play 3", true)]
-    [InlineData(typeof(GamePlayController), "pauseMainMenuBtnClick", "Main Menu", false)]
+    [InlineData(typeof(GamePlayController), "pauseMainMenuBtnClick", "Main Menu", true)]
     [InlineData(typeof(GamePlayController), "pauseRestartBtnClick", "Game Play 3", true)]
     [InlineData(typeof(PoliceStationGamePlayController), "Next", "Level Selection", false)]
     [InlineData(typeof(PoliceStationGamePlayController), "Menu", "Main Menu", true)]
     [InlineData(typeof(PoliceStationGamePlayController), "Restart", "Game Play 3", true)]
-    [InlineData(typeof(PoliceStationGamePlayController), "pauseMainMenuBtnClick", "Main Menu", false)]
+    [InlineData(typeof(PoliceStationGamePlayController), "pauseMainMenuBtnClick", "Main Menu", true)]
     [InlineData(typeof(PoliceStationGamePlayController), "pauseRestartBtnClick", "Game Play 3", true)]
     public void ResultButtonsLoadTheirScene(System.Type controller, string button, string scene, bool clearsTravel)
     {
         Station(0, true);
         GameConstants.loadLevel = GameConstants.IsToPoliceStation = true;
+        if (button.StartsWith("pause")) Press(controller, "Pause");
         Press(controller, button);
         Run(1);
         Assert.Equal(scene, Scene);
+        Assert.Equal(1, Time.timeScale);
         Assert.Equal(clearsTravel, !GameConstants.loadLevel && !GameConstants.IsToPoliceStation);
     }
 

@@ -69,7 +69,7 @@ namespace UnityEngine
     /// <summary>Children follow their parent's position and rotation; scale is kept but not applied.</summary>
     public class Transform : Component
     {
-        Vector3 localPosition;
+        public Vector3 localPosition;
         Quaternion localRotation = Quaternion.identity;
         readonly List<Transform> children = new List<Transform>();
         public Vector3 localScale = Vector3.one;
