@@ -185,7 +185,7 @@ public class GamePlayCity : MonoBehaviour {
         GetComponent<CapsuleCollider>().enabled = false;
         GetComponent<Rigidbody>().isKinematic = true;
         controlls.SetActive(false);
-        print(SuspeciousPerson.name + string.Empty + SuspeciousPerson.transform.GetChild(0).gameObject.name);
+        print(SuspeciousPerson.name + SuspeciousPerson.transform.GetChild(0).gameObject.name);
     }
 
     public void StopConversation() {

@@ -67,7 +67,7 @@ public class GamePlayController : MonoBehaviour
                 int minutes = Mathf.FloorToInt(tempTime / 60);
                 int seconds = Mathf.FloorToInt(tempTime - minutes * 60);
                 tempTime -= Time.deltaTime;
-                Timer.text = string.Format("{00:00}:{1:00}", minutes, seconds);
+                Timer.text = string.Format("{0:00}:{1:00}", minutes, seconds);
                
             }
             else

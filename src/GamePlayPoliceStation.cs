@@ -29,11 +29,10 @@ public class GamePlayPoliceStation : MonoBehaviour
     void Start()
     {
       
-        playerCamera = GameObject.Find("Main Camera").gameObject;
+        playerCamera = GameObject.Find("Main Camera");
         level = PlayerPrefs.GetInt("Current Level", 0);
         userName.text = PlayerPrefs.GetString("name",null);
-        string temp = PlayerPrefs.GetString("password",null);
-        password.text = temp ;       
+        password.text = PlayerPrefs.GetString("password",null);
         GameConstants.loadLevel = false;
       
     }

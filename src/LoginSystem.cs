@@ -34,9 +34,9 @@ public class LoginSystem : MonoBehaviour
     public void signup()
     {
         // Both values are lower-cased and trimmed before the length check and storage.
-        name = userName.text.ToString().ToLower().Trim();
+        name = userName.text.ToLower().Trim();
         
-        pass = password.text.ToString().ToLower().Trim();
+        pass = password.text.ToLower().Trim();
 
         // Needs at least 6 characters after trimming. On failure both fields are cleared and the
         // hint is written into the name placeholder.

@@ -38,8 +38,7 @@ public class NavigationAi : MonoBehaviour
         // With no destination set, the agent is left without a path.
         if(_destination!=null)
         {
-            Vector3 targetVector = _destination.transform.position;
-            _navMeshAgent.SetDestination(targetVector);
+            _navMeshAgent.SetDestination(_destination.position);
         }
     }
 }

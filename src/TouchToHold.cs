@@ -21,11 +21,11 @@ public class TouchToHold : MonoBehaviour {
 				if(hit.transform.CompareTag("Pistol")){
 					// Hud entries 4 and 5 lose their distance text and go fully transparent. These
 					// indices must match the bl_HudManager list order.
-					GameObject.Find ("HudSystem").gameObject.GetComponent<bl_HudManager> ().Huds [4].ShowDistance = false;
-					GameObject.Find ("HudSystem").gameObject.GetComponent<bl_HudManager> ().Huds [5].ShowDistance = false;
-					GameObject.Find ("HudSystem").gameObject.GetComponent<bl_HudManager> ().Huds [4].m_Color.a = 0;
-					GameObject.Find ("HudSystem").gameObject.GetComponent<bl_HudManager> ().Huds [5].m_Color.a = 0;
-					GameObject.Find ("Controller").gameObject.GetComponent<GamePlayController> ().BtnClickSound ();
+					GameObject.Find ("HudSystem").GetComponent<bl_HudManager> ().Huds [4].ShowDistance = false;
+					GameObject.Find ("HudSystem").GetComponent<bl_HudManager> ().Huds [5].ShowDistance = false;
+					GameObject.Find ("HudSystem").GetComponent<bl_HudManager> ().Huds [4].m_Color.a = 0;
+					GameObject.Find ("HudSystem").GetComponent<bl_HudManager> ().Huds [5].m_Color.a = 0;
+					GameObject.Find ("Controller").GetComponent<GamePlayController> ().BtnClickSound ();
 					pistol.transform.localScale = new Vector3 (0.25f, 0.25f, 0.25f);
 					hit.transform.gameObject.SetActive (false);
 					pistol.SetActive (true);
