@@ -13,31 +13,31 @@ public class GamePlayController : MonoBehaviour
     public GameObject levelCompletePanel, levelFailedPanel, GamePausePanel, HudSystem, RatingPanel, buttonClick, loading;
     public GameObject[] hotspots;
     int level;
-    float tempTime;
+    float remainingTime;
     public Text Timer;
     void Start()
     {
         level = PlayerPrefs.GetInt("Current Level", 0);
-        // Levels outside 0 to 4 match no case, so tempTime stays 0 and the timer fails the level
-        // on the first frame after the mission starts.
+        // Levels outside 0 to 4 match no case, so remainingTime stays 0 and the timer fails the
+        // level on the first frame after the mission starts.
         switch (level)
         {
             case 0:
               
-                tempTime = 500f;
+                remainingTime = 500f;
                 break;
             case 1:
-                tempTime = 500f;
+                remainingTime = 500f;
                 HideHotspots();
                 break;
             case 2:
-                tempTime = 500f;
+                remainingTime = 500f;
                 break;
             case 3:
-                tempTime = 500f;
+                remainingTime = 500f;
                 break;
             case 4:
-                tempTime = 500f;
+                remainingTime = 500f;
                 break;
         }
 
@@ -60,13 +60,13 @@ public class GamePlayController : MonoBehaviour
         if (GameConstants.StartMission)
         {
 
-            if (tempTime > 0)
+            if (remainingTime > 0)
             {
                 // Minutes and seconds are taken before the decrement, so the display lags one
-                // frame. Example: tempTime 500 shows 08:20.
-                int minutes = Mathf.FloorToInt(tempTime / 60);
-                int seconds = Mathf.FloorToInt(tempTime - minutes * 60);
-                tempTime -= Time.deltaTime;
+                // frame. Example: remainingTime 500 shows 08:20.
+                int minutes = Mathf.FloorToInt(remainingTime / 60);
+                int seconds = Mathf.FloorToInt(remainingTime - minutes * 60);
+                remainingTime -= Time.deltaTime;
                 Timer.text = string.Format("{0:00}:{1:00}", minutes, seconds);
                
             }
